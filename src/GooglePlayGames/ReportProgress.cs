@@ -1,0 +1,9 @@
+using System;
+
+namespace GooglePlayGames
+{
+	/// <summary>
+	/// Progress is a double, and the callback receives a single bool.
+	/// </summary>
+	internal delegate void ReportProgress(string id, double progress, Action<bool> callback);
+}
