@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 public class CamPivotRotation : MonoBehaviour
@@ -26,5 +27,10 @@ public class CamPivotRotation : MonoBehaviour
 
 	private void DoRotate()
 	{
+		// A new turn replaces the running one and goes on from where the pivot is.
+		base.transform.DOKill(false);
+		Vector3 euler = base.transform.localEulerAngles;
+		euler.y = this.actualTarget;
+		base.transform.DOLocalRotate(euler, 0.5f);
 	}
 }

@@ -29,6 +29,10 @@ public class MultiplayerManager : ZALVIRA.SingletonPersist<MultiplayerManager> {
 		}
 	}
 	
+	void Start(){
+		Connect();
+	}
+	
 	public void Connect(){
 		if(useMulti){
 			// The invitation delegate must be part of the config before InitializeInstance;

@@ -167,11 +167,11 @@ public class NinjasManager : Singleton<NinjasManager>
 					// again.
 					if(playerInput.Up.WasPressed ||playerInput.RightTrigger.WasPressed)
 					{
-						goCenter=true;
+						goCenter=false;
 					}                
 					else if(playerInput.Down.WasPressed||playerInput.LeftTrigger.WasPressed)
 					{
-						goCenter=false;
+						goCenter=true;
 					}                
 					Switch();
 				}

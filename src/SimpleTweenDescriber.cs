@@ -2,6 +2,7 @@ using System;
 using DG.Tweening;
 using ZALVIRA;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Tween settings per object. The doRotate, doMove, doScale and doColor flags switch each property
@@ -72,5 +73,49 @@ public class SimpleTweenDescriber
 		this.initPos = go.transform.localPosition;
 		this.initRot = go.transform.localRotation.eulerAngles;
 		this.initScale = go.transform.localScale;
+	}
+
+	/// <summary>
+	/// Tweens each flagged property from the start offset by its from value to the start offset by
+	/// its to value, and calls onComplete at the end.
+	/// </summary>
+	public Sequence DoTween(GameObject go, TweenCallback onComplete)
+	{
+		if (this.needInit)
+		{
+			this.Init(go);
+		}
+		Transform t = go.transform;
+		// The interval makes the sequence last duration even with no property on.
+		Sequence sequence = DOTween.Sequence();
+		sequence.AppendInterval(this.duration);
+		if (this.doMove)
+		{
+			t.localPosition = this.initPos + this.fromDecalPosition;
+			sequence.Insert(0f, t.DOLocalMove(this.initPos + this.toDecalPosition, this.duration));
+		}
+		if (this.doRotate)
+		{
+			t.localEulerAngles = this.initRot + this.fromDecalRotation;
+			sequence.Insert(0f, t.DOLocalRotate(this.initRot + this.toDecalRotation, this.duration));
+		}
+		if (this.doScale)
+		{
+			t.localScale = this.initScale + this.fromDecalScale;
+			sequence.Insert(0f, t.DOScale(this.initScale + this.toDecalScale, this.duration));
+		}
+		Graphic graphic = go.GetComponent<Graphic>();
+		if (this.doColor && graphic != null)
+		{
+			graphic.color = this.fromColor;
+			sequence.Insert(0f, graphic.DOColor(this.toColor, this.duration));
+		}
+		// nbLoop 0 plays once.
+		if (this.nbLoop != 0)
+		{
+			sequence.SetLoops(this.nbLoop, this.loopType);
+		}
+		sequence.SetDelay(this.waitTime).SetEase(this.ease).SetUpdate(this.updatetype, this.ignoreTimeScale).OnComplete(onComplete);
+		return sequence;
 	}
 }

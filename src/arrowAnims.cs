@@ -24,6 +24,16 @@ public class arrowAnims : MonoBehaviour {
         endColor = theArrow.color;
     }
 
+    void OnEnable()
+    {
+        // Slides xDelta along x, ending at the start position with EndToPos, else beginning there,
+        // while fading in from transparent.
+        transform.localPosition = EndToPos ? startingPos - Vector3.right * xDelta : startingPos;
+        transform.DOLocalMoveX(EndToPos ? startingPos.x : startingPos.x + xDelta, animDuration);
+        theArrow.color = beginColor;
+        theArrow.DOColor(endColor, animDuration);
+    }
+
     void OnDisable()
     {
         // Kills running tweens so none keep acting on the hidden object.

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Settings a level gives to the managers.
+/// </summary>
+public class ScenePrefs : MonoBehaviour
+{
+}

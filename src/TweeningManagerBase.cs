@@ -1,0 +1,7 @@
+/// <summary>
+/// Manager d'animations & de tweens.
+/// Utilise la classe de base Singleton.
+/// </summary>
+public class TweeningManagerBase : ZALVIRA.SingletonPersist<TweeningManagerBase> {
+
+}
