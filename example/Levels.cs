@@ -211,7 +211,10 @@ public static class Levels
 		w.texture = new Texture2D(64, 64);
 		w.roadMask = 1 << RoadLayer;
 		Obj("Begin", w.transform);
-		Box("End", w.transform, new Vector3(0f, 0f, end), new Vector3(12f, 4f, 1f), "Finish", 0).isTrigger = true;
+		BoxCollider finish = Box("End", w.transform, new Vector3(0f, 0f, end), new Vector3(12f, 4f, 1f), "Finish", 0);
+		finish.isTrigger = true;
+		// Just past the end point: a ninja (half a unit deep) touches it once it has run the whole world.
+		finish.center = new Vector3(0f, 0f, 1f);
 		return w;
 	}
 
@@ -333,6 +336,10 @@ public static class Levels
 		ui.rate = Add<Image>("Rate", root);
 		ui.rate.gameObject.SetActive(false);
 		ui.firstPlay = Add<Image>("FirstPlay", root);
+		// The how-to-play picture: a tap hides it and resumes the game unless the settings are open.
+		Button howToPlay = ui.firstPlay.gameObject.AddComponent<Button>();
+		howToPlay.onClick.AddListener(() => ui.firstPlay.gameObject.SetActive(false));
+		howToPlay.onClick.AddListener(ui.settings.HideHowToPlay);
 		ui.firstPlay.gameObject.SetActive(false);
 		ui.popup = Add<CommunicationWindow>("Popup", root);
 		ui.popup.text = Add<Text>("Text", ui.popup.transform);
@@ -349,7 +356,8 @@ public static class Levels
 		invitation.panel = Add<Image>("Panel", invitation.transform);
 		invitation.from = Add<Text>("From", invitation.panel.transform);
 		Btn("Accept", invitation.panel.transform, invitation.Accept);
-		Btn("Reject", invitation.panel.transform, invitation.Reject);
+		// Rejecting resumes the workflow the invitation paused, as closing how-to-play does.
+		Btn("Reject", invitation.panel.transform, invitation.Reject).onClick.AddListener(ui.settings.HideHowToPlay);
 		invitation.panel.gameObject.SetActive(false);
 		return ui;
 	}

@@ -31,8 +31,7 @@ public static class Program
 		{
 			// The first run pauses behind the how-to-play picture; the player taps it away.
 			Print("First-play picture shown, paused: " + (Time.timeScale == 0f));
-			ui.firstPlay.gameObject.SetActive(false);
-			AppManagers.Scene().PauseWorkflow(false);
+			Click(ui.firstPlay.gameObject);
 		}
 		Host.Run(0.2f);
 

@@ -30,7 +30,7 @@ public class UIWorld : MonoBehaviour
         difficulty.text = "Difficulty : " + ((PlayerManager)AppManagers.Player()).world.difficulty;
         if (tapToPlay != null) tapToPlay.gameObject.SetActive(true);
         progress.gameObject.SetActive(true);
-        leaderboard.gameObject.SetActive(true);
+        leaderboard.gameObject.SetActive(AppManagers.Score().enableScoreAPI);
         practiceMode.gameObject.SetActive(true);
         difficulty.gameObject.SetActive(true);
         shareSoon.gameObject.SetActive(false);

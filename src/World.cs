@@ -109,11 +109,11 @@ public class World : MonoBehaviour
 
         // Thresholds: at most 5% gives short-run, 95% up to under 100% gives no-luck, and 50% or
         // more gives the -50 achievement.
-        if (progress <= 0.05)
+        if (progress <= 0.05f)
         {
             AppManagers.Score().Unlock("short-run", 1);
         }
-        if (progress >= 0.95 && progress < 1)
+        if (progress >= 0.95f && progress < 1)
         {
             AppManagers.Score().Unlock("no-luck", 1);
         }

@@ -11,6 +11,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 	{
 		public List<SentMessage> sent = new List<SentMessage>(); // stand-in only
 		public List<string> declined = new List<string>(); // stand-in only: declined invitation ids
+		public List<string> accepted = new List<string>(); // stand-in only: accepted invitation ids
 		RealTimeMultiplayerListener listener;
 		List<Participant> room;
 		Participant opponent;
@@ -19,7 +20,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
 		public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener listener) => Open(listener);
 
-		public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener listener) => Open(listener);
+		public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener listener)
+		{
+			accepted.Add(invitationId);
+			Open(listener);
+		}
 
 		void Open(RealTimeMultiplayerListener listener)
 		{
