@@ -194,7 +194,7 @@ public static class Levels
 		}
 		scores.leaderboards = boards.ToArray();
 		scores.achievements = achievements.ToArray();
-		go.GetComponent<AppPrefs>().appName = "Twin Runners 2";
+		go.GetComponent<AppPrefs>().appName = "Example Runner";
 	}
 
 	static AchievementDescriber Achievement(string id)

@@ -138,7 +138,7 @@ public class ServiceTests : GameTest
 		StartRun();
 		RunToEnd();
 		Click("UI/EndLevel/Share");
-		Assert.Matches(@"^29\.\d% of the world ""Forest"" in #TwinRunners2\. \(my best:29\.\d%\)", SocialManager.sharedText);
+		Assert.Matches(@"^29\.\d% of the world ""Forest"" in #\S+ \(my best:29\.\d%\)", SocialManager.sharedText);
 		Assert.Equal("PNG", Encoding.ASCII.GetString(SocialManager.sharedImage, 1, 3));
 		Assert.Equal(1, PlayerPrefs.GetInt("hasShared"));
 	}
@@ -146,7 +146,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void PromoShowsTheFirstFeaturedGameOncePerSession()
 	{
-		string games = Game("Twin Runners 2") + Game("Ninja Jump") + Game("Other");
+		string games = Game("Example Runner") + Game("Ninja Jump") + Game("Other");
 		Promo(games);
 		Assert.True(At("UI/Title/HomeAd/Zone").activeSelf);
 		Assert.NotNull(At<Image>("UI/Title/HomeAd/Zone/Picture").sprite);
