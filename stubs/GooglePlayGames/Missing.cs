@@ -17,7 +17,6 @@ namespace GooglePlayGames.BasicApi.Nearby
 {
 	public struct EndpointDetails
 	{
-		public string EndpointId;
 	}
 }
 

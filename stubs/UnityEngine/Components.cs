@@ -16,7 +16,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public RenderTexture targetTexture;
 
 		// The first active, enabled camera tagged "MainCamera", else the first active, enabled one.
 		public static Camera main
@@ -52,7 +51,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) => parameters[name] = value ? 1f : 0f;
 		public bool GetBool(string name) => GetFloat(name) != 0f;
 		public void SetTrigger(string name) => SetBool(name, true);
-		public void ResetTrigger(string name) => SetBool(name, false);
 		public void Play(string stateName) => playedState = stateName;
 		public void StopPlayback()
 		{
@@ -66,16 +64,11 @@ namespace UnityEngine
 		public void Stop() => isPlaying = false;
 	}
 
-	public class AudioClip : Object
-	{
-	}
-
 	/// <summary>
 	/// Makes no sound; keeps whether it plays.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
 		bool paused;
@@ -231,27 +224,17 @@ namespace UnityEngine
 		public static void DrawSphere(Vector3 center, float radius)
 		{
 		}
-
-		public static void DrawWireSphere(Vector3 center, float radius)
-		{
-		}
-
-		public static void DrawCube(Vector3 center, Vector3 size)
-		{
-		}
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 	}
 
 	public static class Application
 	{
 		public static string lastOpenedURL; // stand-in only
-		public static bool isMobilePlatform => false;
 
 		public static void OpenURL(string url)
 		{

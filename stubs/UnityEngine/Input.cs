@@ -9,16 +9,10 @@ namespace UnityEngine
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323, Mouse1, Mouse2
 	}
 
-	public enum TouchPhase
-	{
-		Began, Moved, Stationary, Ended, Canceled
-	}
-
 	public struct Touch
 	{
 		public int fingerId;
 		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
 	}
 
 	/// <summary>

@@ -39,7 +39,6 @@ namespace UnityEngine
 			public float every;
 		}
 
-		public static void print(object message) => Console.WriteLine(message);
 
 		// Scaled time; an invoke goes on while the script is disabled.
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
@@ -53,7 +52,6 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) => timers.RemoveAll(t => t.name == methodName);
 
-		public bool IsInvoking(string methodName) => timers.Exists(t => t.name == methodName);
 
 		// Runs at once to the first yield; nothing starts on an inactive object.
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -74,7 +72,6 @@ namespace UnityEngine
 			return m == null ? null : StartCoroutine(Msg.Run(this, m, value) as IEnumerator);
 		}
 
-		public void StopAllCoroutines() => routines.Clear();
 
 		// Awake the first time the object is active, then OnEnable/OnDisable as the script becomes live
 		// or not; deactivating the object stops its coroutines. While a level or copy is being built,

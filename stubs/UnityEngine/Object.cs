@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		public int GetInstanceID() => id;
-
 		public override int GetHashCode() => id;
 
 		public override bool Equals(object other) => (other == null || other is Object) && this == other as Object;

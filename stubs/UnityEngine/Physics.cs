@@ -100,8 +100,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity = true;
 
 		public void MovePosition(Vector3 position) => transform.position = position;
 	}

@@ -9,11 +9,9 @@ namespace UnityEngine
 
 		public static float time => (float)now;
 		public static float unscaledTime => (float)real;
-		public static float realtimeSinceStartup => (float)real;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
@@ -30,7 +28,6 @@ namespace UnityEngine
 			now = real = 0;
 			deltaTime = unscaledDeltaTime = 0;
 			timeScale = 1f;
-			fixedDeltaTime = 0.02f;
 			frameCount = 0;
 		}
 	}

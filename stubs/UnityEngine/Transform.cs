@@ -97,7 +97,6 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public void Translate(Vector3 translation) => position += rotation * translation;
 
 		// Replaces this transform by n (AddComponent<RectTransform>), keeping place, parent and children.
 		internal void Become(Transform n)
@@ -128,6 +127,5 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta;
 
-		public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
 	}
 }
