@@ -35,7 +35,7 @@ public class NinjaMotion : MonoBehaviour
 		}
 		foreach (BoxCollider other in FindObjectsOfType<BoxCollider>())
 		{
-			if (other == box || !other.enabled || !Overlaps(box, other))
+			if (other == box || !other.enabled || !box.bounds.Intersects(other.bounds))
 			{
 				contacts.Remove(other);
 			}
@@ -53,14 +53,5 @@ public class NinjaMotion : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	// World boxes as the stand-in's raycast reads them: centre and size scaled by the transform, no rotation.
-	static bool Overlaps(BoxCollider a, BoxCollider b)
-	{
-		Vector3 sa = a.transform.lossyScale, sb = b.transform.lossyScale;
-		Vector3 d = a.transform.position + Vector3.Scale(a.center, sa) - b.transform.position - Vector3.Scale(b.center, sb);
-		Vector3 h = (Vector3.Scale(a.size, sa) + Vector3.Scale(b.size, sb)) * 0.5f;
-		return Mathf.Abs(d.x) < h.x && Mathf.Abs(d.y) < h.y && Mathf.Abs(d.z) < h.z;
 	}
 }

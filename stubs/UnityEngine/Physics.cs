@@ -27,16 +27,14 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Vector3 scale = box.transform.lossyScale;
-				Vector3 centre = box.transform.position + Vector3.Scale(box.center, scale);
-				Vector3 half = Vector3.Scale(box.size, scale) * 0.5f;
+				Bounds bounds = box.bounds;
 				// Slabs: the ray enters the box at the latest of the axes' entries.
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int axis = -1;
 				bool inside = true;
 				for (int i = 0; i < 3; i++)
 				{
-					float lo = centre[i] - Math.Abs(half[i]), hi = centre[i] + Math.Abs(half[i]), o = origin[i], d = dir[i];
+					float lo = bounds.center[i] - bounds.extents[i], hi = bounds.center[i] + bounds.extents[i], o = origin[i], d = dir[i];
 					inside &= o >= lo && o <= hi;
 					if (d == 0f)
 					{
@@ -83,6 +81,28 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+
+		// The world box: centre and size scaled and moved by the transform, rotation ignored.
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 scale = transform.lossyScale, half = Vector3.Scale(size, scale) * 0.5f;
+				return new Bounds { center = transform.position + Vector3.Scale(center, scale), extents = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z)) };
+			}
+		}
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, extents;
+
+		// Overlapping boxes; boxes that only touch do not count.
+		public bool Intersects(Bounds b)
+		{
+			return Math.Abs(center.x - b.center.x) < extents.x + b.extents.x && Math.Abs(center.y - b.center.y) < extents.y + b.extents.y
+				&& Math.Abs(center.z - b.center.z) < extents.z + b.extents.z;
+		}
 	}
 
 	public class Collision
