@@ -60,7 +60,7 @@ public class RunTests : GameTest
 		Assert.True(NinjasManager.Instance.crashEffect.isPlaying);
 		Synthese end = Object.FindObjectOfType<Synthese>();
 		Assert.Equal("Forest", end.worldName.text);
-		Assert.Equal("29", end.percents.text);
+		Assert.Equal("30", end.percents.text);
 		Assert.Equal(White.transform.position.z / 200f, end.progress.value);
 		Assert.True(end.newbest.gameObject.activeSelf);
 		Assert.Equal("Not bad, keep going!", At<Text>("UI/EndLevel/EndLine").text);
@@ -157,12 +157,14 @@ public class RunTests : GameTest
 		Assert.Equal(3, world.GetInARowAttempts());
 		EndAt(199f);
 		Assert.Equal(new[] { "CgkI_no-luck", "CgkI_w1-50" }, ScoreManager.achievements.Keys);
+		// From the start to the finish line with nothing in the way.
 		StartRun();
 		ScoreManager.Reset();
-		SetZ(White, 198f);
-		SetZ(Black, 198f);
+		At("Spikes").SetActive(false);
+		At("Wall").SetActive(false);
 		RunToEnd();
 		Assert.Equal("100", At<Text>("UI/EndLevel/Synthese/Percents").text);
+		Assert.Equal(new[] { 1f, 1f }, new[] { Player.world.GetBestProgress(), Player.world.GetLastProgress() });
 		Assert.Equal(new[] { "CgkI_w1-50", "CgkI_w1-100" }, ScoreManager.achievements.Keys);
 		Assert.Equal(10000, ScoreManager.scores["CgkI_w1"]);
 		Assert.Equal(0, Player.world.GetInARowAttempts());

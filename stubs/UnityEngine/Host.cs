@@ -26,7 +26,8 @@ namespace UnityEngine
 		// stand-in only
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
-		// stand-in only: Invoke timers, coroutines, FixedUpdate (not while timeScale is 0), Update,
+		// stand-in only: Invoke timers, coroutines, FixedUpdate then OnAnimatorMove (the fixed step's
+		// animation, after every script's FixedUpdate; neither while timeScale is 0), Update,
 		// LateUpdate (each one after any pending Start), WaitForEndOfFrame coroutines, pending
 		// Destroys, a scene load asked for during the frame, then the end of the frame's input.
 		public static void Frame(float deltaTime = 0.02f)
@@ -39,6 +40,7 @@ namespace UnityEngine
 			if (Time.timeScale > 0)
 			{
 				Send("FixedUpdate");
+				Send("OnAnimatorMove");
 			}
 			Send("Update");
 			Send("LateUpdate");
