@@ -12,7 +12,8 @@ public class MultiPlayerAvatar : MonoBehaviour
 	public Image mood;
 	public Text score;
 
-	void Start()
+	// In Awake, before any Start of the level: a race restarted from MultiPlayer.Start refreshes its avatars at once.
+	void Awake()
 	{
 		if (player != null) player.AddAvatar(this);
 	}

@@ -259,6 +259,9 @@ public class RaceTests : GameTest
 		Room.OpponentSends(true, Msg(Type.end, dir: 0));
 		Host.Run(0.5f);
 		Assert.Equal("You Win", At<Text>("UI/EndLevel/Result/ResultPanel/Text").text);
+		// The room is still open: the level restarts the race and both avatars show it.
+		Load("Multiplayer");
+		Assert.Equal(new[] { "Bob", "1 - 0", "Player" }, new[] { "UI/Player1/Avatar/Name", "UI/Player1/Avatar/Score", "UI/Player2/Avatar/Name" }.Select(p => At<Text>(p).text));
 	}
 
 	[Fact]
