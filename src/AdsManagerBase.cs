@@ -79,9 +79,8 @@ public class AdsManagerBase : ZALVIRA.SingletonPersist<AdsManagerBase> {
 			Debug.LogError(eventMessage);		
 		}
         if(adEvent == InterstitialAdEvents.Closed){
-			// The deadline moves on from its previous value, not from the close time, and a new ad
-			// is cached for the next show.
-			nextTime += secondsThreshold;
+			// The next interval is counted from the close, and a new ad is cached for the next show.
+			nextTime = Time.time + secondsThreshold;
 			ad.Cache();
 		}
     }
@@ -99,7 +98,7 @@ public class AdsManagerBase : ZALVIRA.SingletonPersist<AdsManagerBase> {
 					ShowOptions options = new ShowOptions();
 					options.pause = true;
 					options.resultCallback = delegate(ShowResult result){
-						nextTime += secondsThreshold;
+						nextTime = Time.time + secondsThreshold;
 						ZALVIRA.Tools.BroadcastMessageToAll("AdsClosed");
 					};
 					Advertisement.Show(null, options);

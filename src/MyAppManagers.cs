@@ -21,11 +21,13 @@ public class MyAppManagers : AppManagers {
 	}
 
 	/// <summary>
-	/// Leaves the most recently opened popup; false when none is open.
+	/// Leaves the most recently opened popup; false when none is open, leaving the run as the Quit
+	/// button does before the level goes back.
 	/// </summary>
 	public override bool ManageEscapeButton(){
 		List<PopupBase> popups = UI().CurrentPopups;
 		if(popups.Count == 0){
+			((PlayerManager)Player()).isPlaying = false;
 			return false;
 		}
 		popups[popups.Count - 1].DoLeave();

@@ -22,12 +22,11 @@ public class NavigationOnEnable : MonoBehaviour
 
 	void DoFocus()
 	{
-		// Remembers the current selection so disabling can restore it.
-		previousTarget=EventSystem.current.currentSelectedGameObject;
-
 		if(focusTargetOn!=null && focusTargetOn.gameObject.activeSelf 
 		   &&	EventSystem.current!=null)
 		{
+			// Remembers the current selection so disabling can restore it.
+			previousTarget=EventSystem.current.currentSelectedGameObject;
               
 			// Selection is cleared and re-set a real-time second later.
 			StartCoroutine("FocusDelay",focusTargetOn.gameObject);

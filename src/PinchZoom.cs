@@ -32,11 +32,11 @@ public class PinchZoom : MonoBehaviour
 
 	private void Update()
 	{
-		// Zero means not yet seeded. The seed comes from orthographicSize in both modes, and the
-		// clamp below brings it into range.
+		// Zero means not yet seeded. The seed comes from orthographicSize, or fieldOfView for a
+		// perspective camera, and the clamp below brings it into range.
 		if (this.targetVal == 0f)
 		{
-			this.targetVal = this.targetCamera.orthographicSize;
+			this.targetVal = this.targetCamera.orthographic ? this.targetCamera.orthographicSize : this.targetCamera.fieldOfView;
 		}
 		if (Input.touchCount == 2)
 		{

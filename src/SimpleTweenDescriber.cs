@@ -76,8 +76,8 @@ public class SimpleTweenDescriber
 	}
 
 	/// <summary>
-	/// Tweens each flagged property from the start offset by its from value to the start offset by
-	/// its to value, and calls onComplete at the end.
+	/// Tweens each flagged property, with the describer's ease, from the start offset by its from
+	/// value to the start offset by its to value, and calls onComplete at the end.
 	/// </summary>
 	public Sequence DoTween(GameObject go, TweenCallback onComplete)
 	{
@@ -92,30 +92,30 @@ public class SimpleTweenDescriber
 		if (this.doMove)
 		{
 			t.localPosition = this.initPos + this.fromDecalPosition;
-			sequence.Insert(0f, t.DOLocalMove(this.initPos + this.toDecalPosition, this.duration));
+			sequence.Insert(0f, t.DOLocalMove(this.initPos + this.toDecalPosition, this.duration).SetEase(this.ease));
 		}
 		if (this.doRotate)
 		{
 			t.localEulerAngles = this.initRot + this.fromDecalRotation;
-			sequence.Insert(0f, t.DOLocalRotate(this.initRot + this.toDecalRotation, this.duration));
+			sequence.Insert(0f, t.DOLocalRotate(this.initRot + this.toDecalRotation, this.duration).SetEase(this.ease));
 		}
 		if (this.doScale)
 		{
 			t.localScale = this.initScale + this.fromDecalScale;
-			sequence.Insert(0f, t.DOScale(this.initScale + this.toDecalScale, this.duration));
+			sequence.Insert(0f, t.DOScale(this.initScale + this.toDecalScale, this.duration).SetEase(this.ease));
 		}
 		Graphic graphic = go.GetComponent<Graphic>();
 		if (this.doColor && graphic != null)
 		{
 			graphic.color = this.fromColor;
-			sequence.Insert(0f, graphic.DOColor(this.toColor, this.duration));
+			sequence.Insert(0f, graphic.DOColor(this.toColor, this.duration).SetEase(this.ease));
 		}
 		// nbLoop 0 plays once.
 		if (this.nbLoop != 0)
 		{
 			sequence.SetLoops(this.nbLoop, this.loopType);
 		}
-		sequence.SetDelay(this.waitTime).SetEase(this.ease).SetUpdate(this.updatetype, this.ignoreTimeScale).OnComplete(onComplete);
+		sequence.SetDelay(this.waitTime).SetUpdate(this.updatetype, this.ignoreTimeScale).OnComplete(onComplete);
 		return sequence;
 	}
 }

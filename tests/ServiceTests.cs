@@ -124,8 +124,9 @@ public class ServiceTests : GameTest
 		Assert.True(ads.TryShowAd());
 		Assert.Equal(1, Advertisement.ShownCount);
 		Assert.False(ads.TryShowAd());
-		Host.Run(10f);
+		Host.Run(30f);
 		Assert.True(ads.TryShowAd());
+		Assert.False(ads.TryShowAd());
 		PlayerPrefs.SetInt("isPremium", 1);
 		Host.Run(10f);
 		Assert.False(ads.TryShowAd());
@@ -252,6 +253,15 @@ public class ServiceTests : GameTest
 		Host.Run(2f);
 		Assert.Equal(36f, cam.orthographicSize, 2);
 		Assert.Equal(85f, go.transform.eulerAngles.x, 1);
+		Input.SetAxis("Mouse ScrollWheel", 0f);
+		Camera perspective = new GameObject("Perspective").AddComponent<Camera>();
+		perspective.fieldOfView = 30f;
+		PinchZoom fov = perspective.gameObject.AddComponent<PinchZoom>();
+		fov.targetCamera = perspective;
+		fov.perspectiveFovMin = 20f;
+		fov.perspectiveFovMax = 50f;
+		Host.Run(1f);
+		Assert.Equal(30f, perspective.fieldOfView);
 
 		CamPivotRotation pivot = new GameObject("Pivot").AddComponent<CamPivotRotation>();
 		Host.Run(1f);
@@ -264,6 +274,8 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void AppearablesTweenAndCallBackWhileNavigationMovesFocus()
 	{
+		new GameObject("NoEventSystem").AddComponent<NavigationOnEnable>();
+		Assert.Empty(Host.errors);
 		EventSystem events = new GameObject("EventSystem").AddComponent<EventSystem>();
 		GameObject before = new GameObject("Before"), panel = new GameObject("Panel"), child = new GameObject("Child");
 		events.SetSelectedGameObject(before);
@@ -280,7 +292,9 @@ public class ServiceTests : GameTest
 		Assert.True(panel.activeSelf);
 		Assert.Equal(-50f, panel.transform.localPosition.y);
 		Assert.Null(events.currentSelectedGameObject);
-		Host.Run(1.1f);
+		Host.Run(0.25f);
+		Assert.InRange(panel.transform.localPosition.y, -26f, -24f);
+		Host.Run(0.85f);
 		Assert.Equal(0f, panel.transform.localPosition.y);
 		Assert.Same(ok.gameObject, events.currentSelectedGameObject);
 		appear.DoLeave();

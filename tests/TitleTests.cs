@@ -172,10 +172,14 @@ public class TitleTests : GameTest
 
 		RunToEnd();
 		Assert.DoesNotContain(Object.FindObjectsOfType<Ninja>(), n => n.dieSound.isPlaying);
+		int visits = PlayerPrefs.GetInt("totalTitle");
 		Press(KeyCode.Escape);
 		Host.Run(1f);
 		Assert.True(At("UI/Title").activeSelf);
 		Assert.False(At("UI/EndLevel").activeSelf);
+		// The back key leaves the run: the title counts the visit and plays its music.
+		Assert.Equal(visits + 1, PlayerPrefs.GetInt("totalTitle"));
+		Assert.True(At<AudioSource>("UI/Title").isPlaying);
 	}
 
 	[Fact]
