@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Stands in for the ninja's animation and physics, applied as the engine does after every script's
 /// FixedUpdate of the step. While its Animator runs ("Running", enabled), the ninja moves forward by the
-/// animator's speed and sideways by its "Direction", kept in its lane (1 to 5 from the centre). Each new overlap of its box with another box is sent as the engine would:
-/// OnTriggerEnter to both for a trigger, OnCollisionEnter to the ninja for spikes and walls.
+/// animator's speed and sideways by its "Direction", kept in its lane (1 to 5 from the centre). Each new
+/// overlap of its box with another box is sent as the engine would: OnTriggerEnter to both for a
+/// trigger, OnCollisionEnter to the ninja for spikes and walls.
 /// </summary>
 public class NinjaMotion : MonoBehaviour
 {
