@@ -27,7 +27,8 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
 		// stand-in only: Invoke timers, coroutines, FixedUpdate then OnAnimatorMove (the fixed step's
-		// animation, after every script's FixedUpdate; neither while timeScale is 0), Update,
+		// animation, after every script's FixedUpdate) once for each fixed step the frame's game time
+		// owes (none while timeScale is 0, two in a frame of 0.04 s, one every other frame of 0.01 s), Update,
 		// LateUpdate (each one after any pending Start), WaitForEndOfFrame coroutines, pending
 		// Destroys, a scene load asked for during the frame, then the end of the frame's input.
 		public static void Frame(float deltaTime = 0.02f)
@@ -39,8 +40,14 @@ namespace UnityEngine
 			Each(m => m.TickRoutines(false));
 			if (Time.timeScale > 0)
 			{
-				Send("FixedUpdate");
-				Send("OnAnimatorMove");
+				float frameDelta = Time.deltaTime;
+				for (int n = Time.FixedSteps(); n > 0; n--)
+				{
+					Time.deltaTime = Time.FixedStep;
+					Send("FixedUpdate");
+					Send("OnAnimatorMove");
+				}
+				Time.deltaTime = frameDelta;
 			}
 			Send("Update");
 			Send("LateUpdate");
