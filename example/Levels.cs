@@ -375,7 +375,7 @@ public static class Levels
 	}
 
 	// A preference toggle on a button labelled by its child Text. The two modes show their state
-	// with On/Off images: their Start hides SwitchPerfs.Start, which reads the label.
+	// with On/Off images.
 	static T Toggle<T>(string name, Transform parent, string perf) where T : SwitchPerfs
 	{
 		T toggle = Btn(name, parent).gameObject.AddComponent<T>();

@@ -116,7 +116,7 @@ public class CamRelativeCenter : MonoBehaviour
 			this.dragOrigin = Input.mousePosition;
 			return;
 		}
-		else if (Input.GetMouseButtonUp(0) && this.dragStarted)
+		else if (Input.GetMouseButtonUp(0))
 		{
 			this.ResetDrag();
 			return;

@@ -8,6 +8,9 @@ public class HardcoreMode :SwitchPerfs
 
 	void Start()
 	{
+		// This Start hides SwitchPerfs.Start, so the label is read here too.
+		text = GetComponentInChildren<Text>();
+		label = text.text;
 		RefreshText();
 
 		// When the mode is unavailable the saved preference is forced off and the toggle hidden.

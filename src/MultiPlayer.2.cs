@@ -238,8 +238,8 @@ public class TR2Player:MonoBehaviour
 	{
 		WWW www = new WWW(url);
 		yield return www;
-		// The load is never cancelled on failure; a null texture is dropped in TextureToAvatar.
-		if(www!=null)
+		// A failed download keeps the current face; a null texture is dropped in TextureToAvatar.
+		if(string.IsNullOrEmpty(www.error))
 		{
 			StartCoroutine("TextureToAvatar",www.texture);
 		}

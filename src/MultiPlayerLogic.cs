@@ -150,8 +150,8 @@ public class MultiPlayerLogic : RealTimeMultiplayerListener
 	}
 
 	/// <summary>
-	/// A new match record is made only when entering same-device play, so replays keep adding to
-	/// the same record.
+	/// A new match record is made, and added to the saved list, only when entering same-device
+	/// play, so replays keep adding to the same record.
 	/// </summary>
 	public void OnPVPRoom()
 	{
@@ -159,6 +159,7 @@ public class MultiPlayerLogic : RealTimeMultiplayerListener
 		{
 			previousAction = 3;
 			currentMatch = new MatchResult();
+			GetResults().AddMatch(currentMatch);
 		}
 	}
 	

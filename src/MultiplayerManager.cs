@@ -51,7 +51,8 @@ public class MultiplayerManager : ZALVIRA.SingletonPersist<MultiplayerManager> {
 	public void TrySilentSignIn(bool askIfFailed){
 		if(useMulti){
 			// With askIfFailed, a player not signed in to scores goes through the score sign-in. A
-			// player signed in to scores but not to Play Games is authenticated silently.
+			// player signed in to scores but not to Play Games is authenticated silently; one signed
+			// in to neither is left as is.
 			if(AppManagers.Score().enableScoreAPI && !ScoreManager.IsAuthenticated && askIfFailed){
 				AppManagers.Score().Init();
 			}else if (ScoreManager.IsAuthenticated && !PlayGamesPlatform.Instance.IsAuthenticated()) {
@@ -65,7 +66,7 @@ public class MultiplayerManager : ZALVIRA.SingletonPersist<MultiplayerManager> {
 						Debug.Log("Oh... we're not signed in.");
 					}
 				}, true);
-			}else{
+			}else if (PlayGamesPlatform.Instance.IsAuthenticated()) {
 				Debug.Log("We're already signed in");
 				ZALVIRA.Tools.BroadcastMessageToAll("GPSLoginOk");
 				FillMetadatas();
@@ -111,7 +112,6 @@ public class MultiplayerManager : ZALVIRA.SingletonPersist<MultiplayerManager> {
 		Debug.Log("OnInvitationReceived");
 		currentInvitation = invitation;
 		shouldAutoAcceptInvitation = shouldAutoAccept;
-		ZALVIRA.Tools.BroadcastMessageToAll("InvitationReceived");
 		if(shouldAutoAccept){
 			AcceptInvitation();
 		}else{

@@ -126,13 +126,13 @@ public class NinjasManager : Singleton<NinjasManager>
 
 
 	/// <summary>
-	/// Fixeds the update.
+	/// Update this instance: once a frame, so each press is read once.
 	/// </summary>
-	void FixedUpdate ()
+	void Update ()
 	{
 
-		// Camera height eases toward the higher of the two ninjas at a rate of deltaTime per step,
-		// so it trails well behind; at a 0.02 step it closes about 2% of the gap.
+		// Camera height eases toward the higher of the two ninjas at a rate of deltaTime per frame,
+		// so it trails well behind; at a 0.02 frame it closes about 2% of the gap.
 		position.y = Mathf.Lerp(theTransform.position.y,Mathf.Max(ninjaWhite.theTransform.position.y, ninjaBlack.theTransform.position.y)
 		                        ,Time.deltaTime);
 
@@ -150,9 +150,9 @@ public class NinjasManager : Singleton<NinjasManager>
 
 		InputDevice device = InputManager.ActiveDevice;
 
-		// Input is read only while the run is both running and playing; the camera keeps following
-		// even when paused.
-		if(((PlayerManager)AppManagers.Player()).Running && ((PlayerManager)AppManagers.Player()).isPlaying)
+		// Input is read only while the run is both running and playing, and not while the game is
+		// paused; the camera keeps following when the run is not playing.
+		if(Time.timeScale>0 && ((PlayerManager)AppManagers.Player()).Running && ((PlayerManager)AppManagers.Player()).isPlaying)
 		{
 
 			if(!((PlayerManager)AppManagers.Player()).isMultiplayer)

@@ -9,6 +9,9 @@ public class PracticeMode : SwitchPerfs
 	void Start ()
 	{
 		
+		// This Start hides SwitchPerfs.Start, so the label is read here too.
+		text = GetComponentInChildren<Text>();
+		label = text.text;
 		RefreshText();
 		GetComponent<Button>().onClick.AddListener(()=>{
 			// Locked practice opens NotUnlockedTarget instead of toggling.

@@ -94,6 +94,15 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void NobodySignedInToScoresIsNotTakenAsSignedIn()
+	{
+		SceneManager.LoadScene("Main");
+		AppManagers.Score().enableScoreAPI = false;
+		Host.Run(0.1f);
+		Assert.Null(AppManagers.Multi().PlayerName);
+	}
+
+	[Fact]
 	public void AutoAcceptedInvitationGoesStraightIn()
 	{
 		Load();
@@ -195,6 +204,8 @@ public class RaceTests : GameTest
 		Host.Run(0.5f);
 		Assert.Equal("Player 2 win", At<Text>("UI/EndLevel/ResultPVP/ResultPanel/Text").text);
 		Assert.Equal(new[] { 1, 1 }, new[] { MultiPlayerLogic.currentMatch.victories, MultiPlayerLogic.currentMatch.defeats });
+		MultiplayerStats saved = Tools.Load<MultiplayerStats>("MultiplayerStats");
+		Assert.Equal(new[] { 1, 1 }, new[] { saved.victories, saved.defeats });
 	}
 
 	[Fact]

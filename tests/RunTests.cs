@@ -40,6 +40,12 @@ public class RunTests : GameTest
 		Assert.True(At("UI/GameUI/ArrowsToCenter").activeSelf);
 		Tap(At("UI/GameUI/TapZone"));
 		Assert.Equal(new[] { -1f, 1f }, new[] { Dir(White), Dir(Black) });
+		// Pressed and released in frames of 0.01 s, the first of which has no fixed step.
+		Input.SetKey(KeyCode.UpArrow, true);
+		Host.Frame(0.01f);
+		Input.SetKey(KeyCode.UpArrow, false);
+		Host.Frame(0.01f);
+		Assert.Equal(new[] { 1f, -1f }, new[] { Dir(White), Dir(Black) });
 		Host.Run(1f);
 		float mid = (White.transform.position.z + Black.transform.position.z) / 2f;
 		Assert.InRange(NinjasManager.Instance.transform.position.z, mid - 5f, mid);
@@ -82,6 +88,8 @@ public class RunTests : GameTest
 	public void PracticeUnlocksThenReturnsToACheckpointAndRecordsNothing()
 	{
 		Load();
+		PracticeMode toggle = At<PracticeMode>("UI/Settings/Practice");
+		toggle.imageOn = toggle.imageOff = null;
 		OpenSettings();
 		Click("UI/Settings/Practice");
 		Assert.True(At("UI/Settings/Unlock").activeSelf);
@@ -89,6 +97,7 @@ public class RunTests : GameTest
 		PlayerPrefs.SetInt("hasLiked", 1);
 		Click("UI/Settings/Practice");
 		Assert.Equal(1, PlayerPrefs.GetInt("practiceMode"));
+		Assert.Equal("Practice (ON)", At<Text>("UI/Settings/Practice/Text").text);
 		StartRun();
 		for (float z = 0f; White.transform.position.z >= z && Player.Running; )
 		{

@@ -106,11 +106,16 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void LeavingARoomShowsAnAdMobInterstitialAtOnce()
 	{
-		LoadWith(() => AppManagers.Ads().admobId = "ca-app-pub-test", "Multiplayer");
+		LoadWith(() => { AppManagers.Ads().admobId = "ca-app-pub-test"; AppManagers.Ads().secondsThreshold = 10f; }, "Multiplayer");
 		MultiPlayer.Instance.LeaveRoom();
 		Assert.Equal(1, InterstitialAd.ShownCount);
 		MultiPlayer.Instance.LeaveRoom();
 		Assert.Equal(1, InterstitialAd.ShownCount);
+		// Shown again long after, the next interval is counted from that close.
+		Host.Run(30f);
+		MultiPlayer.Instance.LeaveRoom();
+		MultiPlayer.Instance.LeaveRoom();
+		Assert.Equal(2, InterstitialAd.ShownCount);
 		Assert.Equal(0, Advertisement.ShownCount);
 	}
 
@@ -234,6 +239,11 @@ public class ServiceTests : GameTest
 		Input.SetTouches();
 		Input.SetMouseButton(0, false);
 		Host.Frame();
+		// A tap that never moved, then a press over UI.
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
 		events.pointerOverUI = true;
 		Input.SetMouseButton(0, true);
 		Host.Frame();
@@ -285,6 +295,7 @@ public class ServiceTests : GameTest
 		appear.includeChilds = true;
 		appear.enterTween = new SimpleTweenDescriber { doMove = true, fromDecalPosition = new Vector3(0f, -50f, 0f), duration = 0.5f };
 		appear.leaveTween = new SimpleTweenDescriber { doMove = true, toDecalPosition = new Vector3(0f, -50f, 0f), duration = 0.5f };
+		panel.AddComponent<ZALVIRA.Appearable>();
 		Probe probe = panel.AddComponent<Probe>(), childProbe = child.AddComponent<Probe>();
 		Button ok = new GameObject("Ok").AddComponent<Button>();
 		panel.AddComponent<NavigationOnEnable>().focusTargetOn = ok;

@@ -80,11 +80,12 @@ namespace ZALVIRA
 
 		public void HasEnter()
 		{
-			// Forwards the callback to the other appearables on this object, skipping itself.
+			// Forwards the callback to the other appearables on this object, skipping every Appearable
+			// (itself included), which would forward it back.
 			IAppearable[] interfaces = base.gameObject.GetInterfaces<IAppearable>();
 			foreach (IAppearable appearable in interfaces)
 			{
-				if (appearable != this)
+				if (!(appearable is Appearable))
 				{
 					appearable.HasEnter();
 				}
@@ -96,7 +97,7 @@ namespace ZALVIRA
 			IAppearable[] interfaces = base.gameObject.GetInterfaces<IAppearable>();
 			foreach (IAppearable appearable in interfaces)
 			{
-				if (appearable != this)
+				if (!(appearable is Appearable))
 				{
 					appearable.HasLeave();
 				}
