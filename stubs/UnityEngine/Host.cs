@@ -38,17 +38,14 @@ namespace UnityEngine
 			busy = true;
 			Each(m => m.TickTimers());
 			Each(m => m.TickRoutines(false));
-			if (Time.timeScale > 0)
+			float frameDelta = Time.deltaTime;
+			for (int n = Time.FixedSteps(); n > 0; n--)
 			{
-				float frameDelta = Time.deltaTime;
-				for (int n = Time.FixedSteps(); n > 0; n--)
-				{
-					Time.deltaTime = Time.FixedStep;
-					Send("FixedUpdate");
-					Send("OnAnimatorMove");
-				}
-				Time.deltaTime = frameDelta;
+				Time.deltaTime = Time.FixedStep;
+				Send("FixedUpdate");
+				Send("OnAnimatorMove");
 			}
+			Time.deltaTime = frameDelta;
 			Send("Update");
 			Send("LateUpdate");
 			Each(m => m.TickRoutines(true));
