@@ -86,7 +86,7 @@ public class CamRelativeCenter : MonoBehaviour
 	private void ApplyResolutionPonderation()
 	{
 		// E.g. 735 on a 1470-wide screen halves the motion.
-		float ponderator = this.testResolution / (float)Screen.width;
+		float ponderator = this.testResolution / Screen.width;
 		this.translation *= ponderator;
 	}
 

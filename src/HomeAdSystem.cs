@@ -86,7 +86,7 @@ public class HomeAdSystem : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		if (texture != null)
 		{
-			this.picture.sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0.5f, 0.5f));
+			this.picture.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			RectTransform pictureTransf = this.picture.transform as RectTransform;
 			// Makes the image square on its smaller side, e.g. 300x200 becomes 200x200.
 			pictureTransf.sizeDelta = new Vector2(Mathf.Min(pictureTransf.sizeDelta.x, pictureTransf.sizeDelta.y), Mathf.Min(pictureTransf.sizeDelta.x, pictureTransf.sizeDelta.y));

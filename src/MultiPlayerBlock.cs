@@ -105,7 +105,7 @@ public class MultiPlayerBlock : MonoBehaviour {
                                                 item.transform.localRotation.eulerAngles,
                                                 item.transform.localScale,
                                                 item.IsMainColor() );
-            if ((item as Teleporter).target != (null))
+            if ((item as Teleporter).target != null)
             {
                 // The target is described with a zero start because Build places it relative to
                 // the teleporter.

@@ -73,7 +73,7 @@ public class PinchZoom : MonoBehaviour
 			float t = (this.targetCamera.orthographicSize - this.orthographicSizeMin) / (this.orthographicSizeMax - this.orthographicSizeMin);
 			if (this.managePan)
 			{
-				this.targetCamera.transform.eulerAngles = new Vector3(Mathf.Lerp((float)this.PanAngleMin, (float)this.PanAngleMax, t), this.targetCamera.transform.eulerAngles.y, this.targetCamera.transform.eulerAngles.z);
+				this.targetCamera.transform.eulerAngles = new Vector3(Mathf.Lerp(this.PanAngleMin, this.PanAngleMax, t), this.targetCamera.transform.eulerAngles.y, this.targetCamera.transform.eulerAngles.z);
 			}
 		}
 		if (!this.targetCamera.orthographic && this.targetVal != 0f)
@@ -83,7 +83,7 @@ public class PinchZoom : MonoBehaviour
 			float t2 = (this.targetCamera.fieldOfView - this.perspectiveFovMin) / (this.perspectiveFovMax - this.perspectiveFovMin);
 			if (this.managePan)
 			{
-				this.targetCamera.transform.eulerAngles = new Vector3(Mathf.Lerp((float)this.PanAngleMin, (float)this.PanAngleMax, t2), this.targetCamera.transform.eulerAngles.y, this.targetCamera.transform.eulerAngles.z);
+				this.targetCamera.transform.eulerAngles = new Vector3(Mathf.Lerp(this.PanAngleMin, this.PanAngleMax, t2), this.targetCamera.transform.eulerAngles.y, this.targetCamera.transform.eulerAngles.z);
 			}
 		}
 	}
