@@ -57,9 +57,7 @@ public class MultiplayerStats
 
 	public static MultiplayerStats LoadOrCreate()
 	{
-		MultiplayerStats stat = Tools.Load<MultiplayerStats>("MultiplayerStats");
-
-		return stat;
+		return Tools.Load<MultiplayerStats>("MultiplayerStats");
 	}
 
 	public void Save()

@@ -19,8 +19,6 @@ public class MyTransition : SceneTransition
 
 	public override float Play (bool fadeIn,TweenCallback action= null)
 	{
-		Image image = GetComponent<Image>();	
-
 		gameObject.SetActive(true);
 		transform.DOKill();
 		if(fadeIn) 

@@ -148,8 +148,6 @@ public class NinjasManager : Singleton<NinjasManager>
 
 		theTransform.position=position;
 
-		InputDevice device = InputManager.ActiveDevice;
-
 		// Input is read only while the run is both running and playing, and not while the game is
 		// paused; the camera keeps following when the run is not playing.
 		if(Time.timeScale>0 && ((PlayerManager)AppManagers.Player()).Running && ((PlayerManager)AppManagers.Player()).isPlaying)
