@@ -42,26 +42,26 @@ public class HomeAdSystem : MonoBehaviour
 				JSONNode node = JSONNode.Parse(www.text);
 				if (node != null && node["games"] != null)
 				{
-					foreach (JSONNode temp in node["games"].AsArray)
+					foreach (JSONNode entry in node["games"].AsArray)
 					{
 						// GetInt returns 0 for a title never stored, so only titles not yet shown
 						// pass.
-						if (PlayerPrefs.GetInt("HomeAd_" + (string)temp["game"]["title"]) == 0 || this.testing)
+						if (PlayerPrefs.GetInt("HomeAd_" + (string)entry["game"]["title"]) == 0 || this.testing)
 						{
 							// Skips entries not marked featured and the entry for this app itself.
-							if (temp["game"]["featured"].Value.Contains("yes") && temp["game"]["title"].Value != AppManagers.Prefs().appName)
+							if (entry["game"]["featured"].Value.Contains("yes") && entry["game"]["title"].Value != AppManagers.Prefs().appName)
 							{
-								if (!(temp["game"]["testing"].Value == "yes") || this.testing)
+								if (!(entry["game"]["testing"].Value == "yes") || this.testing)
 								{
 									// Only games with a non-empty link for the current market are
 									// offered.
-									if (temp["game"]["links"][this.marketTarget].Value != null && temp["game"]["links"][this.marketTarget].Value != string.Empty)
+									if (entry["game"]["links"][this.marketTarget].Value != null && entry["game"]["links"][this.marketTarget].Value != string.Empty)
 									{
-										WWW pictureStream = new WWW(temp["game"]["picture"]);
+										WWW pictureStream = new WWW(entry["game"]["picture"]);
 										yield return pictureStream;
 										if (pictureStream.error == null && pictureStream != null)
 										{
-											this.actualgame = temp["game"];
+											this.actualgame = entry["game"];
 											base.StartCoroutine("TextureToImage", pictureStream.texture);
 											// Stops at the first entry whose picture loads; later
 											// entries are never fetched.

@@ -73,12 +73,12 @@ public class UIWorld : MonoBehaviour
 
     public void SwitchWorld(int delta)
     {
-        int tmp = ((PlayerManager)AppManagers.Player()).actualWorld + delta;
+        int targetWorld = ((PlayerManager)AppManagers.Player()).actualWorld + delta;
         // Only 1..worlds.Length is accepted. Out of range, the world stays unchanged but the tween
         // and DoTrash still run.
-        if (tmp > 0 && tmp < ((PlayerManager)AppManagers.Player()).worlds.Length + 1)
+        if (targetWorld > 0 && targetWorld < ((PlayerManager)AppManagers.Player()).worlds.Length + 1)
         {
-            ((PlayerManager)AppManagers.Player()).actualWorld = tmp;
+            ((PlayerManager)AppManagers.Player()).actualWorld = targetWorld;
             ((PlayerManager)AppManagers.Player()).RefreshWorld();
 
         }
